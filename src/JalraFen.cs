@@ -1,0 +1,70 @@
+using NDesk.Options;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace MeldeVel.Cli
+{
+    public class JalraFen
+    {
+
+        private static readonly log4net.ILog LOG = log4net.LogManager.GetLogger(typeof(Program));
+
+        
+
+
+        private static string GeneratedFileName = "ThirdPartyLicenses.xml";
+        /// <summary>
+        /// Takes the entry assembly's path up to its last backslash, e.g. "C:\tools\gen.exe" gives
+        /// "C:\tools". A path with no backslash makes Substring throw during type initialisation.
+        /// </summary>
+        private static string RootDirectory = System.Reflection.Assembly.GetEntryAssembly().Location.Substring(0,System.Reflection.Assembly.GetEntryAssembly().Location.LastIndexOf('\\'));
+        /// <summary>
+        /// Copied once at type initialisation, so passing -r alone does not move the output; it
+        /// stays beside the executable.
+        /// </summary>
+        private static string GeneratedFileLocation = RootDirectory;
+        private static string IgnoredNameSpace = "";
+
+        OptionSet commandLineOptions;
+
+        public JalraFen(string[] args)
+        {
+
+            // Each "=" option requires a value and writes a static field, so the values are shared
+            // by every instance.
+            this.commandLineOptions = new NDesk.Options.OptionSet()
+   {
+       { "r=", "Root ", parameter => JalraFen.RootDirectory = parameter },
+       { "o=", "Output location", parameter => JalraFen.GeneratedFileLocation = parameter },
+       { "n=", "Output name", parameter => JalraFen.GeneratedFileName = parameter  },
+       { "i=", "ignore me", parameter => JalraFen.IgnoredNameSpace = parameter  },
+   };
+            // Parse returns the arguments no option matched; they are only logged.
+            List<string> extraStuffThatsNotInOptionsStr =  this.commandLineOptions.Parse(args);
+
+            foreach (string unknownCommandLineArugments in extraStuffThatsNotInOptionsStr)
+            {
+                LOG.Info(string.Format("Extra???????? [{0}]", unknownCommandLineArugments));
+            }
+            LOG.Info(string.Format("Looking for Nupkg files in root directory [{0}]", RootDirectory));
+            LOG.Info(string.Format("Output location set to [{0}]", GeneratedFileLocation));
+            LOG.Info(string.Format("Output file set to [{0}]", GeneratedFileName));
+            LOG.Info(string.Format("Ignored namespace set to [{0}]", IgnoredNameSpace));
+    }
+
+        public void Run()
+        {
+            MeldeVel.NugetThirdPartyLicenseFileGenerator.LicenseFileGenerator licenseFileGenerator = new NugetThirdPartyLicenseFileGenerator.LicenseFileGenerator(
+                RootDirectory,
+                GeneratedFileLocation,
+                GeneratedFileName,
+                IgnoredNameSpace
+            );
+
+            licenseFileGenerator.Generate();
+
+        }
+
+    }
+}

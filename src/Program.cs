@@ -1,0 +1,24 @@
+using System;
+
+namespace MeldeVel.Cli
+{
+    public class Program
+    {
+        
+        public static void Main(string[] args)
+        {
+            // Any exception from parsing or generation is caught here, so the program ends without
+            // reporting it.
+            try
+            {
+                JalraFen cli = new JalraFen(args);
+                cli.Run();
+            } catch (Exception)
+            {
+
+
+            }
+
+        }
+    }
+}
