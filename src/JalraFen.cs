@@ -15,10 +15,9 @@ namespace MeldeVel.Cli
 
         private static string GeneratedFileName = "ThirdPartyLicenses.xml";
         /// <summary>
-        /// Takes the entry assembly's path up to its last backslash, e.g. "C:\tools\gen.exe" gives
-        /// "C:\tools". A path with no backslash makes Substring throw during type initialisation.
+        /// Takes the entry assembly's folder, e.g. "C:\tools\gen.exe" gives "C:\tools".
         /// </summary>
-        private static string RootDirectory = System.Reflection.Assembly.GetEntryAssembly().Location.Substring(0,System.Reflection.Assembly.GetEntryAssembly().Location.LastIndexOf('\\'));
+        private static string RootDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location);
         /// <summary>
         /// Copied once at type initialisation, so passing -r alone does not move the output; it
         /// stays beside the executable.

@@ -7,6 +7,7 @@ namespace MeldeVel.Cli
         
         public static void Main(string[] args)
         {
+            log4net.Config.BasicConfigurator.Configure();
             // Any exception from parsing or generation is caught here, so the program ends without
             // reporting it.
             try
