@@ -8,15 +8,16 @@ namespace MeldeVel.Cli
         public static void Main(string[] args)
         {
             log4net.Config.BasicConfigurator.Configure();
-            // Any exception from parsing or generation is caught here, so the program ends without
-            // reporting it.
+            // Any exception from parsing or generation is caught here, logged, and ends the program
+            // with exit code 1.
             try
             {
                 JalraFen cli = new JalraFen(args);
                 cli.Run();
-            } catch (Exception)
+            } catch (Exception e)
             {
-
+                log4net.LogManager.GetLogger(typeof(Program)).Error("License file generation failed", e);
+                Environment.ExitCode = 1;
 
             }
 

@@ -39,6 +39,19 @@ public class Tests
     }
 
     [Fact]
+    public void MainLogsAFailureAndSetsExitCodeOne()
+    {
+        StringWriter console = new StringWriter();
+        System.Console.SetOut(console);
+
+        Program.Main(new[] { "-r", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) });
+
+        Assert.Equal(1, System.Environment.ExitCode);
+        System.Environment.ExitCode = 0;
+        Assert.Contains("License file generation failed", console.ToString());
+    }
+
+    [Fact]
     public void EmptyIgnoredNamespaceKeepsEveryPackageAndLicenseUrlStandsInForLicense()
     {
         string root = Pack(Directory.CreateTempSubdirectory().FullName, "<id>MeldeVel.Core</id><licenseUrl>https://example.org/l</licenseUrl>");
