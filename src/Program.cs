@@ -12,7 +12,7 @@ namespace MeldeVel.Cli
             // with exit code 1.
             try
             {
-                JalraFen cli = new JalraFen(args);
+                CommandLine cli = new CommandLine(args);
                 cli.Run();
             } catch (Exception e)
             {

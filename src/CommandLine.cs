@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace MeldeVel.Cli
 {
-    public class JalraFen
+    public class CommandLine
     {
 
         private static readonly log4net.ILog LOG = log4net.LogManager.GetLogger(typeof(Program));
@@ -27,17 +27,17 @@ namespace MeldeVel.Cli
 
         OptionSet commandLineOptions;
 
-        public JalraFen(string[] args)
+        public CommandLine(string[] args)
         {
 
             // Each "=" option requires a value and writes a static field, so the values are shared
             // by every instance.
             this.commandLineOptions = new NDesk.Options.OptionSet()
    {
-       { "r=", "Root ", parameter => JalraFen.RootDirectory = parameter },
-       { "o=", "Output location", parameter => JalraFen.GeneratedFileLocation = parameter },
-       { "n=", "Output name", parameter => JalraFen.GeneratedFileName = parameter  },
-       { "i=", "ignore me", parameter => JalraFen.IgnoredNameSpace = parameter  },
+       { "r=", "Root ", parameter => CommandLine.RootDirectory = parameter },
+       { "o=", "Output location", parameter => CommandLine.GeneratedFileLocation = parameter },
+       { "n=", "Output name", parameter => CommandLine.GeneratedFileName = parameter  },
+       { "i=", "ignore me", parameter => CommandLine.IgnoredNameSpace = parameter  },
    };
             // Parse returns the arguments no option matched; they are only logged.
             List<string> extraStuffThatsNotInOptionsStr =  this.commandLineOptions.Parse(args);
