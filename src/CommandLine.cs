@@ -40,11 +40,11 @@ namespace MeldeVel.Cli
        { "i=", "ignore me", parameter => CommandLine.IgnoredNameSpace = parameter  },
    };
             // Parse returns the arguments no option matched; they are only logged.
-            List<string> extraStuffThatsNotInOptionsStr =  this.commandLineOptions.Parse(args);
+            List<string> unknownCommandLineArguments =  this.commandLineOptions.Parse(args);
 
-            foreach (string unknownCommandLineArugments in extraStuffThatsNotInOptionsStr)
+            foreach (string unknownCommandLineArgument in unknownCommandLineArguments)
             {
-                LOG.Info(string.Format("Extra???????? [{0}]", unknownCommandLineArugments));
+                LOG.Info(string.Format("Extra???????? [{0}]", unknownCommandLineArgument));
             }
             LOG.Info(string.Format("Looking for Nupkg files in root directory [{0}]", RootDirectory));
             LOG.Info(string.Format("Output location set to [{0}]", GeneratedFileLocation));
